@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Has no members, so it changes nothing at runtime.
+/// </summary>
+public class DisableForiPhoneModel : MonoBehaviour
+{
+}
