@@ -4,7 +4,8 @@ using System.Collections;
 
 /// <summary>
 /// Options popup. Volume changes go live to the audio sources. Cancel restores the snapshot from
-/// Show and reapplies audio and language. Apply saves and notifies the view.
+/// Show and reapplies audio and language. Apply saves, applies resolution, full screen and quality,
+/// and notifies the view.
 /// </summary>
 public class PopupOptions : Popup {
     [System.Serializable]
@@ -77,12 +78,13 @@ public class PopupOptions : Popup {
             LanguageDictionary.Instance.GetInterfaceDesc("normalQuality"),
             LanguageDictionary.Instance.GetInterfaceDesc ("highQuality")
         };
-        ui.QualityText.text = Qualities[_indexQuality];
+        ui.QualityText.text = Qualities[GameplayManager.Instance.Parameters.IndexQuality];
     }
 
     public void Apply()
     {
         GameplayManager.Instance.Parameters.Save();
+        StartCoroutine(coChangeResolution());
 
         if (View.Instance != null)
         {

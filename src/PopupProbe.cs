@@ -3,8 +3,6 @@ using UnityEngine.UI;
 using Assets.Code.Model;
 using Assets.Code.Model.SolarSystem;
 using Assets.Code.Utils;
-using Assets.Code.View;
-using Assets.Code.View.popup;
 
 /// <summary>
 /// Picks a probe depth with a slider; the bar color moves from no problem to warning to problem as

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Code.Controller.chat_manager;
 using Assets.Code.Model;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -30,7 +29,7 @@ public class ResourceItem : SlotItem
     private EmptySlot _previousParentSlot;
     private float _startTimeMoving;
     private Vector2 _initialPosition;
-    private float _nextMaintenance;
+    private float _nextMaintenance = float.MaxValue;
     private float _maintenanceDuration;
     private MaintenanceSlot _maintenanceSlot;
     private bool _isPrefab = true;

@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The embryo technologies aboard. Static, so it is kept across scene loads.
+/// </summary>
+public static class EmbryoManager
+{
+    public static List<TechnologyItem> Embryos = new List<TechnologyItem>();
+
+    public static void Add(TechnologyItem technologyItem)
+    {
+        if (!Embryos.Contains(technologyItem))
+        {
+            Embryos.Add(technologyItem);
+        }
+    }
+
+    public static void ResetAll()
+    {
+        Embryos.Clear();
+    }
+}

@@ -1,0 +1,10 @@
+public class PopupTechnologyOptions : Popup
+{
+    public TechnologyItem TechnologyItem;
+
+    public void Show(TechnologyItem technologyItem)
+    {
+        TechnologyItem = technologyItem;
+        Show();
+    }
+}

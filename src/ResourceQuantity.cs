@@ -1,0 +1,11 @@
+using System;
+
+namespace Assets.Code.Model
+{
+    [Serializable]
+    public class ResourceQuantity
+    {
+        public ResourceType ResourceType;
+        public int Tons;
+    }
+}

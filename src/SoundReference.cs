@@ -1,0 +1,59 @@
+using UnityEngine;
+
+/// <summary>
+/// Sound effects. The maintenance sounds loop until StopSound; the others play once.
+/// </summary>
+public class SoundReference : MonoBehaviour
+{
+    public static SoundReference Instance;
+
+    public AudioSource AudioSource;
+    public AudioClip ButtonPush;
+    public AudioClip Dismontle;
+    public AudioClip Fuel;
+    public AudioClip Oxygen;
+    public AudioClip Hull;
+
+    private void OnEnable()
+    {
+        Instance = this;
+    }
+
+    public void PlayButtonPush()
+    {
+        AudioSource.PlayOneShot(ButtonPush);
+    }
+
+    public void PlayDismontle()
+    {
+        AudioSource.PlayOneShot(Dismontle);
+    }
+
+    public void PlayFuel()
+    {
+        PlayLoop(Fuel);
+    }
+
+    public void PlayOxygen()
+    {
+        PlayLoop(Oxygen);
+    }
+
+    public void PlayHull()
+    {
+        PlayLoop(Hull);
+    }
+
+    public void StopSound()
+    {
+        AudioSource.Stop();
+        AudioSource.loop = false;
+    }
+
+    private void PlayLoop(AudioClip clip)
+    {
+        AudioSource.clip = clip;
+        AudioSource.loop = true;
+        AudioSource.Play();
+    }
+}

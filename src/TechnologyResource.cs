@@ -1,0 +1,11 @@
+using System;
+
+namespace Assets.Code.Model
+{
+    [Serializable]
+    public class TechnologyResource
+    {
+        public ResourceType ResourceType;
+        public int Quantity;
+    }
+}

@@ -1,0 +1,8 @@
+namespace Assets.Code.Model
+{
+    public enum TechnologyType
+    {
+        Embryo,
+        SpaceFolder
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class Word
+{
+    public string Human;
+    public string Alien;
+}
