@@ -126,7 +126,7 @@ public static class Program
 
     private static KeyCode Key(string value) { return (KeyCode)Enum.Parse(typeof(KeyCode), value, true); }
 
-    /// <summary>Each active object's path with the state of its text, image, button, slider, animator and audio source, then what GUI.Label drew.</summary>
+    /// <summary>Each active object's path with the state of its text, image, button, slider, animator and audio source, then what GUI.Label and Debug.DrawLine drew.</summary>
     private static void Show()
     {
         foreach (GameObject g in Host.Objects().Where(g => g.activeInHierarchy))
@@ -142,6 +142,7 @@ public static class Program
             if (slider != null) parts.Add("slider " + slider.value.ToString("0.00", CultureInfo.InvariantCulture));
             Animator animator = g.GetComponent<Animator>();
             if (animator != null) parts.Add("animator " + animator);
+            parts.AddRange(g.GetComponents<Behaviour>().Where(b => !b.enabled).Select(b => b.GetType().Name + " disabled"));
             AudioSource audio = g.GetComponent<AudioSource>();
             if (audio != null) parts.Add("audio " + audio);
             string path = g.name;
@@ -154,6 +155,10 @@ public static class Program
         foreach (string label in Host.Labels)
         {
             Console.WriteLine("GUI label: " + label);
+        }
+        foreach (Vector3[] line in Host.Lines)
+        {
+            Console.WriteLine("Line " + line[0] + " to " + line[1]);
         }
     }
 }
