@@ -28,10 +28,9 @@ namespace UnityEngine
     /// </summary>
     public static class Time
     {
-        private static readonly Stopwatch _clock = Stopwatch.StartNew();
         public static float time { get { return Host.frameCount * 0.02f; } }
         public static float deltaTime { get { return 0.02f; } }
-        public static float realtimeSinceStartup { get { return (float)_clock.Elapsed.TotalSeconds; } }
+        public static float realtimeSinceStartup { get { return (float)(DateTime.Now - Process.GetCurrentProcess().StartTime).TotalSeconds; } }
     }
 
     public static class Input
