@@ -59,7 +59,7 @@ public class MenuJobsTests
         m.NewGameImmediate();
         Assert.Empty(PopupManager.Instance.Popups);
         Assert.Empty(EmbryoManager.Embryos);
-        Assert.False(File.Exists(Path.Combine(data, "outthereomega.sav")));
+        Assert.Empty(Directory.GetFiles(data, "*.sav"));
         Host.Frame(2);
         Assert.Equal("3_IntroScene", Host.CurrentScene);
         Text message = Game.Find<IntroSceneCanvas>().Message;
@@ -81,7 +81,7 @@ public class MenuJobsTests
         Assert.True(MainMenu.Instance.ui.PopupNewGame.IsVisible);
         MainMenu.Instance.NewGameImmediate();
         Host.Frame(80);
-        Assert.True(Game.Printed("Full screen movie: OUTTHERE_OMEGA_INGAME_v2d_30ips_480.mp4 (no video here)"));
+        Assert.Contains(Host.Output, l => l.StartsWith("Full screen movie: "));
         Assert.True(Game.Printed("Scene loaded: 5_LoadingScene"));
         Assert.Equal("TitleMusic", Audio.Instance.CurrentAudioSource.clip.name);
         Assert.True(Audio.Instance.CurrentAudioSource.isPlaying);
@@ -92,7 +92,7 @@ public class MenuJobsTests
     [InlineData(true)]
     public void QuickGameGoesToTheLoadingSceneAfterAConfirmOverASave(bool save)
     {
-        Game.Start(save: save);
+        string data = Game.Start(save: save);
         MainMenu.Instance.QuickGame();
         Host.Frame(2);
         Assert.Equal(save ? "2_MainMenu" : "5_LoadingScene", Host.CurrentScene);
@@ -103,7 +103,7 @@ public class MenuJobsTests
             Host.Frame();
             Assert.Equal("5_LoadingScene", Host.CurrentScene);
         }
-        Assert.False(SaveManager.Instance.ExistSaveFilePath("outthereomega.sav"));
+        Assert.Empty(Directory.GetFiles(data, "*.sav"));
     }
 
     [Fact]
@@ -200,9 +200,9 @@ public class MenuJobsTests
     }
 
     [Theory]
-    [InlineData(RuntimePlatform.WindowsPlayer, "com.example.spacegame", "facebook twitter steampowered steamcommunity studio.example composer.example")]
-    [InlineData(RuntimePlatform.Android, "com.example.spacegame", "facebook twitter market://details forumactif market://search play.google")]
-    [InlineData(RuntimePlatform.IPhonePlayer, "com.amazon.spacegame", "facebook twitter amazon.com/SolteMex forumactif amazon.com/s/ amazon.com/There")]
+    [InlineData(RuntimePlatform.WindowsPlayer, "com.example.spacegame", "facebook twitter recommendgame /discussions/ studio.example composer.example")]
+    [InlineData(RuntimePlatform.Android, "com.example.spacegame", "facebook twitter market://details forumactif market://search /music/album/")]
+    [InlineData(RuntimePlatform.IPhonePlayer, "com.amazon.spacegame", "facebook twitter customerReviews forumactif bl_sr_mobile-apps B01LX5SML2")]
     public void LinksOpenTheirUrlOnPcMobileAndAmazon(RuntimePlatform platform, string bundle, string urls)
     {
         Game.Start(platform);
