@@ -126,7 +126,7 @@ public static class Program
 
     private static KeyCode Key(string value) { return (KeyCode)Enum.Parse(typeof(KeyCode), value, true); }
 
-    /// <summary>Each active object's path with the state of its text, image, button, slider, animator and audio source, then what GUI.Label and Debug.DrawLine drew.</summary>
+    /// <summary>Each active object's path with the state of its text, image, button, slider, animator and audio source, the ship's gauges and dragging in the game scene, then what GUI.Label and Debug.DrawLine drew.</summary>
     private static void Show()
     {
         foreach (GameObject g in Host.Objects().Where(g => g.activeInHierarchy))
@@ -151,6 +151,11 @@ public static class Program
                 path = t.gameObject.name + "/" + path;
             }
             Console.WriteLine(path + (parts.Count > 0 ? ": " + string.Join("; ", parts) : ""));
+        }
+        if (SpaceShipView.Instance != null)
+        {
+            Player player = GameplayManager.Instance.Player;
+            Console.WriteLine("Ship: fuel " + player.Fuel + ", oxygen " + player.Oxygen + ", hull " + player.Hull + ", dragging " + (SpaceShipView.Instance.CanMoveResourceItem ? "on" : "off"));
         }
         foreach (string label in Host.Labels)
         {
