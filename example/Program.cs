@@ -16,6 +16,7 @@ public static class Program
     {
         RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
         string bundle = null;
+        bool decode = false;
         string data = Path.Combine(AppContext.BaseDirectory, "PersistentData");
         for (int i = 0; i + 1 < args.Length; i += 2)
         {
@@ -24,6 +25,7 @@ public static class Program
                 case "--platform": platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), args[i + 1], true); break;
                 case "--bundle": bundle = args[i + 1]; break;
                 case "--data": data = args[i + 1]; break;
+                case "--decode": decode = bool.Parse(args[i + 1]); break;
             }
         }
         Scenes.Start(platform, data);
@@ -31,6 +33,7 @@ public static class Program
         {
             BundleIdentificator.Instance.bundleIdentifier = bundle;
         }
+        DebugMode.Instance.DecodeAlienLanguage = decode;
         Console.WriteLine("Data folder: " + data + ". Type commands, one a line (show, frames N, mouse X Y, press, key NAME, hold NAME, release NAME, Type.Method args, Object/Type.Method args, quit).");
         Host.Frame();
         string line;
@@ -115,6 +118,10 @@ public static class Program
         {
             return Host.Objects().Where(g => g.name == value).Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null);
         }
+        if (type == typeof(Vector2))
+        {
+            return new Vector2(Number(value.Split(',')[0]), Number(value.Split(',')[1]));
+        }
         if (type.IsEnum)
         {
             return Enum.Parse(type, value, true);
@@ -133,7 +140,7 @@ public static class Program
         {
             var parts = new List<string>();
             Text text = g.GetComponent<Text>();
-            if (text != null) parts.Add("text \"" + text.text + "\"" + (text.color == Color.white ? "" : " " + text.color));
+            if (text != null) parts.Add("text \"" + text.text + "\"" + (text.color == Color.white ? "" : " " + text.color) + (text.fontSize == 14 ? "" : " size " + text.fontSize));
             Image image = g.GetComponent<Image>();
             if (image != null) parts.Add("image " + (image.sprite == null ? "none" : image.sprite.name) + (image.color == Color.white ? "" : " " + image.color));
             Button button = g.GetComponent<Button>();
@@ -143,6 +150,8 @@ public static class Program
             Animator animator = g.GetComponent<Animator>();
             if (animator != null) parts.Add("animator " + animator);
             parts.AddRange(g.GetComponents<Behaviour>().Where(b => !b.enabled).Select(b => b.GetType().Name + " disabled"));
+            Renderer renderer = g.GetComponent<Renderer>();
+            if (renderer != null) parts.Add("sorting layer " + renderer.sortingLayerName);
             AudioSource audio = g.GetComponent<AudioSource>();
             if (audio != null) parts.Add("audio " + audio);
             string path = g.name;

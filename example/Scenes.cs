@@ -192,6 +192,7 @@ public static class Scenes
         }
         LabelledButton(OnPlatform(canvas, "IOS", EnableOnPlatform.Platform.iOS), "GameCenter", null);
         LabelledButton(OnPlatform(canvas, "Android", EnableOnPlatform.Platform.Android), "GooglePlayGames", null);
+        OnPlatform(canvas, "GameService", EnableOnPlatform.Platform.GooglePlayGameService);
         menu.ui.BuildNumber = Label(canvas, "BuildNumber");
 
         menu.ui.OptionsPanel = Popup<Popup>(mobile, "OptionsPanel");
