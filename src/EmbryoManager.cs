@@ -9,10 +9,7 @@ public static class EmbryoManager
 
     public static void Add(TechnologyItem technologyItem)
     {
-        if (!Embryos.Contains(technologyItem))
-        {
-            Embryos.Add(technologyItem);
-        }
+        Embryos.Add(technologyItem);
     }
 
     public static void ResetAll()

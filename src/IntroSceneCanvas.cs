@@ -13,7 +13,6 @@ public class IntroSceneCanvas : MonoBehaviour
     public string[] MessageKeys = new string[0];
 
     private int _indexMessage;
-    private bool _isLoading;
 
     private void OnEnable()
     {
@@ -31,10 +30,6 @@ public class IntroSceneCanvas : MonoBehaviour
 
     public void ReadNextMessage()
     {
-        if (_isLoading)
-        {
-            return;
-        }
         _indexMessage++;
         if (_indexMessage < MessageKeys.Length)
         {
@@ -42,7 +37,6 @@ public class IntroSceneCanvas : MonoBehaviour
         }
         else
         {
-            _isLoading = true;
             Application.LoadLevel(Constant.LOADING_SCENE);
         }
     }

@@ -16,19 +16,13 @@ public class Popup : MonoBehaviour
     {
         gameObject.SetActive(true);
         IsVisible = true;
-        if (PopupManager.Instance != null && !PopupManager.Instance.Popups.Contains(this))
-        {
-            PopupManager.Instance.Popups.Add(this);
-        }
+        PopupManager.Instance.Popups.Add(this);
     }
 
     public void Hide()
     {
         gameObject.SetActive(false);
         IsVisible = false;
-        if (PopupManager.Instance != null)
-        {
-            PopupManager.Instance.Popups.Remove(this);
-        }
+        PopupManager.Instance.Popups.Remove(this);
     }
 }
