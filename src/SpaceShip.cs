@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Assets.Code.Model;
 using UnityEngine;
 
@@ -45,15 +46,8 @@ public class SpaceShip : MonoBehaviour
     /// </summary>
     public EmptySlot GetResourceItemForNewResource(ResourceType resourceType)
     {
-        foreach (EmptySlot emptySlot in ui.ListEmptySlot)
-        {
-            ResourceItem resourceItem = GetResourceItem(emptySlot, resourceType);
-            if (resourceItem != null && resourceItem.Tons < MAX_TONS_BY_SLOT)
-            {
-                return emptySlot;
-            }
-        }
-        return GetEmptySlot();
+        ResourceItem resourceItem = Stacks(resourceType).Find(r => r.Tons < MAX_TONS_BY_SLOT);
+        return resourceItem != null ? resourceItem.ParentSlot : GetEmptySlot();
     }
 
     /// <summary>
@@ -63,19 +57,11 @@ public class SpaceShip : MonoBehaviour
     public int AddResource(ResourceType resourceType, int tons)
     {
         int left = tons;
-        foreach (EmptySlot emptySlot in ui.ListEmptySlot)
+        foreach (ResourceItem resourceItem in Stacks(resourceType).Where(r => r.Tons < MAX_TONS_BY_SLOT))
         {
-            if (left <= 0)
-            {
-                break;
-            }
-            ResourceItem resourceItem = GetResourceItem(emptySlot, resourceType);
-            if (resourceItem != null && resourceItem.Tons < MAX_TONS_BY_SLOT)
-            {
-                int added = Mathf.Min(MAX_TONS_BY_SLOT - resourceItem.Tons, left);
-                resourceItem.NewQuantity(resourceItem.Tons + added);
-                left -= added;
-            }
+            int added = Mathf.Min(MAX_TONS_BY_SLOT - resourceItem.Tons, left);
+            resourceItem.NewQuantity(resourceItem.Tons + added);
+            left -= added;
         }
 
         while (left > 0)
@@ -98,16 +84,7 @@ public class SpaceShip : MonoBehaviour
 
     public bool HasResourceQuantity(ResourceType resourceType, int tons)
     {
-        int total = 0;
-        foreach (EmptySlot emptySlot in ui.ListEmptySlot)
-        {
-            ResourceItem resourceItem = GetResourceItem(emptySlot, resourceType);
-            if (resourceItem != null)
-            {
-                total += resourceItem.Tons;
-            }
-        }
-        return total >= tons;
+        return Stacks(resourceType).Sum(r => r.Tons) >= tons;
     }
 
     /// <summary>
@@ -141,17 +118,8 @@ public class SpaceShip : MonoBehaviour
     private void TakeResource(ResourceType resourceType, int tons)
     {
         int left = tons;
-        foreach (EmptySlot emptySlot in ui.ListEmptySlot)
+        foreach (ResourceItem resourceItem in Stacks(resourceType))
         {
-            if (left <= 0)
-            {
-                break;
-            }
-            ResourceItem resourceItem = GetResourceItem(emptySlot, resourceType);
-            if (resourceItem == null)
-            {
-                continue;
-            }
             int taken = Mathf.Min(resourceItem.Tons, left);
             resourceItem.NewQuantity(resourceItem.Tons - taken);
             left -= taken;
@@ -162,13 +130,11 @@ public class SpaceShip : MonoBehaviour
         }
     }
 
-    private static ResourceItem GetResourceItem(EmptySlot emptySlot, ResourceType resourceType)
+    /// <summary>
+    /// The stacks of this type in the regular slots, in slot order.
+    /// </summary>
+    private List<ResourceItem> Stacks(ResourceType resourceType)
     {
-        ResourceItem resourceItem = emptySlot.Item as ResourceItem;
-        if (resourceItem != null && resourceItem.Resource != null && resourceItem.Resource.Type == resourceType)
-        {
-            return resourceItem;
-        }
-        return null;
+        return ui.ListEmptySlot.Select(s => s.Item as ResourceItem).Where(r => r != null && r.Resource != null && r.Resource.Type == resourceType).ToList();
     }
 }

@@ -16,7 +16,6 @@ namespace UnityEngine
         internal float resumeAt;
         internal bool atEndOfFrame;
         internal int steppedFrame;
-        internal bool done;
     }
 
     public sealed class WaitForSeconds
@@ -66,8 +65,6 @@ namespace UnityEngine
         public static readonly List<Vector3[]> Lines = new List<Vector3[]>();
         public static bool QuitRequested;
         internal static int frameCount;
-
-        public static IReadOnlyList<GameObject> Roots { get { return roots; } }
 
         /// <summary>Every object of the scene and the kept ones, parents before children.</summary>
         public static IEnumerable<GameObject> Objects()
@@ -388,7 +385,6 @@ namespace UnityEngine
             if (c.owner == null || !c.owner.gameObject.activeInHierarchy || !c.routine.MoveNext())
             {
                 coroutines.Remove(c);
-                c.done = true;
                 return;
             }
             object current = c.routine.Current;
