@@ -16,7 +16,10 @@ public class Popup : MonoBehaviour
     {
         gameObject.SetActive(true);
         IsVisible = true;
-        PopupManager.Instance.Popups.Add(this);
+        if (!PopupManager.Instance.Popups.Contains(this))
+        {
+            PopupManager.Instance.Popups.Add(this);
+        }
     }
 
     public void Hide()

@@ -65,6 +65,10 @@ public class PopupOptions : Popup {
         // entries.
         _indexLanguage = (int)GameplayManager.Instance.Parameters.Language;
         ui.LanguageText.text = Languages[_indexLanguage];
+        _indexResolution = System.Array.IndexOf(Screen.resolutions, Screen.currentResolution);
+        ChangeResolution(0);
+        RefreshLanguageQuality();
+        ComputeFullScreenCheck();
 		
         ComputeMusicIcon();
         ComputeSoundIcon();

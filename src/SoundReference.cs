@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Sound effects. The maintenance sounds loop until StopSound; the others play once.
+/// Sound effects, at the saved sound settings. The maintenance sounds loop until StopSound; the others
+/// play once.
 /// </summary>
 public class SoundReference : MonoBehaviour
 {
@@ -21,11 +22,13 @@ public class SoundReference : MonoBehaviour
 
     public void PlayButtonPush()
     {
+        FollowParameters();
         AudioSource.PlayOneShot(ButtonPush);
     }
 
     public void PlayDismontle()
     {
+        FollowParameters();
         AudioSource.PlayOneShot(Dismontle);
     }
 
@@ -52,8 +55,19 @@ public class SoundReference : MonoBehaviour
 
     private void PlayLoop(AudioClip clip)
     {
+        FollowParameters();
         AudioSource.clip = clip;
         AudioSource.loop = true;
         AudioSource.Play();
+    }
+
+    /// <summary>
+    /// Plays at Parameters.SoundVolume, muted unless SoundState, as Audio does for the music.
+    /// </summary>
+    private void FollowParameters()
+    {
+        Parameters parameters = GameplayManager.Instance.Parameters;
+        AudioSource.volume = parameters.SoundVolume;
+        AudioSource.mute = !parameters.SoundState;
     }
 }

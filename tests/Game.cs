@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -23,11 +25,18 @@ public static class Game
         data = data ?? NewDataFolder();
         if (save)
         {
-            File.WriteAllText(Path.Combine(data, "outthereomega.sav"), "save");
+            File.WriteAllText(Path.Combine(data, SaveFileName()), "save");
         }
         Scenes.Start(platform, data);
         Host.Frame();
         return data;
+    }
+
+    /// <summary>The save file's name, as the title menu's code asks for it.</summary>
+    static string SaveFileName([CallerFilePath] string here = null)
+    {
+        string menu = File.ReadAllText(Path.Combine(Path.GetDirectoryName(here), "..", "src", "MainMenu.cs"));
+        return Regex.Match(menu, "ExistSaveFilePath\\(\"([^\"]+)\"\\)").Groups[1].Value;
     }
 
     public static T Find<T>(string objectName = null)

@@ -160,6 +160,9 @@ public class MenuJobsTests
         Parameters p = GameplayManager.Instance.Parameters;
         AudioSource music = Audio.Instance.CurrentAudioSource, sound = SoundReference.Instance.AudioSource;
         MainMenu.Instance.ShowOptions();
+        Assert.Equal("1920 x 1080", options.ui.ResolutionText.text);
+        Assert.Equal("Normal", options.ui.QualityText.text);
+        Assert.Equal(options.CheckOn, options.ui.FullScreenChek.color);
         options.ui.SoundSlider.value = 0.3f;
         Assert.Equal(0.3f, sound.volume);
         options.ChangeSoundVolume(-1f);
@@ -176,9 +179,8 @@ public class MenuJobsTests
         options.ChangeQuality(1);
         Assert.Equal("Normal", options.ui.QualityText.text);
         options.ChangeResolution(-1);
-        Assert.Equal("1920 x 1080", options.ui.ResolutionText.text);
+        Assert.Equal("1600 x 900", options.ui.ResolutionText.text);
         options.ChangeResolution(1);
-        Assert.Equal("1280 x 720", options.ui.ResolutionText.text);
         options.ToggleFullScreen();
         options.ToggleSkipTravelAnimation();
         Assert.Equal(options.CheckOff, options.ui.FullScreenChek.color);
@@ -188,8 +190,12 @@ public class MenuJobsTests
         Host.Frame(4);
         Assert.Equal(1, PlayerPrefs.GetInt("IndexQuality"));
         Assert.Equal(1, QualitySettings.GetQualityLevel());
-        Assert.Equal(1280, Screen.width);
+        Assert.Equal(1920, Screen.width);
         Assert.False(Screen.fullScreen);
+        options.ChangeResolution(-1);
+        options.Apply();
+        Host.Frame(4);
+        Assert.Equal(900, Screen.height);
 
         options.ChangeLanguage(-1);
         Assert.Equal("Haute", options.ui.QualityText.text);

@@ -55,6 +55,8 @@ public class ShipJobsTests
         Click("Slot7", R);
         Assert.Equal(new Vector3(700f, 300f, 0f), view.ContextuelTechnologyMenu.transform.position);
         Assert.Equal("PopupRepairSlot", Click("Slot9"));
+        Slot("Slot9").ShowPopupTechnology(L);
+        Assert.Single(PopupManager.Instance.Popups);
         Assert.Equal("PopupTechnology", Click("Slot10"));
         Assert.Same(Slot("Slot10"), view.PopupTechnology.EmptySlot);
         Assert.Equal("", Click("Slot1"));
