@@ -116,8 +116,7 @@ public class ComponentTests
         fade.StartFadeOutWhite(() => runs++);
         Assert.Equal("FadeOutWhite", fade.ui.Animator.LastTrigger);
         Assert.Equal(0, runs);
-        Host.Frame();
-        fade.LoadNextScreen();
+        Host.Frame(3);
         Assert.Equal(1, runs);
     }
 
@@ -149,11 +148,5 @@ public class ComponentTests
         Assert.Equal(new[] { -1, 1, 0 }, new[] { row.Compare(s[1], s[4]), row.Compare(s[1], s[0]), row.Compare(s[5], s[5]) });
         Assert.Equal(new[] { 0, 1, -1 }, new[] { x.Compare(s[0], s[1]), x.Compare(s[0], s[2]), x.Compare(s[2], s[0]) });
         Assert.Equal(new[] { 0, -1, 1 }, new[] { y.Compare(s[0], s[4]), y.Compare(s[0], s[8]), y.Compare(s[8], s[0]) });
-    }
-
-    [Fact]
-    public void ToVector2DropsZ()
-    {
-        Assert.Equal(new Vector2(1f, 2f), new Vector3(1f, 2f, 3f).ToVector2());
     }
 }

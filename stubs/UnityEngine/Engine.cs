@@ -14,9 +14,9 @@ namespace UnityEngine
 
     public enum KeyCode { Escape, LeftShift, RightShift }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { UpperLeft, UpperCenter }
 
-    public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
+    public enum FullScreenMovieControlMode { CancelOnInput }
 
     public static class SleepTimeout
     {
@@ -131,19 +131,19 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { SetString(key, value.ToString(CultureInfo.InvariantCulture)); }
         public static void SetFloat(string key, float value) { SetString(key, value.ToString("R", CultureInfo.InvariantCulture)); }
 
-        public static string GetString(string key, string defaultValue = "")
+        private static string GetString(string key)
         {
-            return Values.TryGetValue(key, out string value) ? value : defaultValue;
+            return Values.TryGetValue(key, out string value) ? value : "";
         }
 
-        public static int GetInt(string key, int defaultValue = 0)
+        public static int GetInt(string key)
         {
-            return int.TryParse(GetString(key), NumberStyles.Integer, CultureInfo.InvariantCulture, out int v) ? v : defaultValue;
+            return int.TryParse(GetString(key), NumberStyles.Integer, CultureInfo.InvariantCulture, out int v) ? v : 0;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
+        public static float GetFloat(string key)
         {
-            return float.TryParse(GetString(key), NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? v : defaultValue;
+            return float.TryParse(GetString(key), NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? v : 0f;
         }
 
         public static void Save()
@@ -186,10 +186,9 @@ namespace UnityEngine
     /// </summary>
     public static class Handheld
     {
-        public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode)
+        public static void PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode)
         {
             Host.Print("Full screen movie: " + path + " (no video here)");
-            return true;
         }
     }
 

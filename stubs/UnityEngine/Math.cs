@@ -13,13 +13,10 @@ namespace UnityEngine
         public Vector2(float x, float y) { this.x = x; this.y = y; }
 
         public static Vector2 zero { get { return new Vector2(0f, 0f); } }
-        public static Vector2 one { get { return new Vector2(1f, 1f); } }
 
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-        public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
         public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-        public static Vector2 operator *(float d, Vector2 a) { return a * d; }
         public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
         public static bool operator ==(Vector2 a, Vector2 b) { return a.x == b.x && a.y == b.y; }
         public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
@@ -35,7 +32,7 @@ namespace UnityEngine
         }
 
         public override bool Equals(object other) { return other is Vector2 v && this == v; }
-        public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
+        public override int GetHashCode() { return HashCode.Combine(x, y); }
         public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:0.0}, {1:0.0})", x, y); }
     }
 
@@ -55,24 +52,15 @@ namespace UnityEngine
 
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-        public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static Vector3 operator *(float d, Vector3 a) { return a * d; }
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
         public static bool operator ==(Vector3 a, Vector3 b) { return a.x == b.x && a.y == b.y && a.z == b.z; }
         public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 
         public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
-        public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
-
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            return a + (b - a) * t;
-        }
 
         public override bool Equals(object other) { return other is Vector3 v && this == v; }
-        public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
+        public override int GetHashCode() { return HashCode.Combine(x, y, z); }
         public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:0.0}, {1:0.0}, {2:0.0})", x, y, z); }
     }
 
@@ -104,7 +92,7 @@ namespace UnityEngine
         public static bool operator ==(Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
         public static bool operator !=(Color x, Color y) { return !(x == y); }
         public override bool Equals(object other) { return other is Color c && this == c; }
-        public override int GetHashCode() { return r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ a.GetHashCode(); }
+        public override int GetHashCode() { return HashCode.Combine(r, g, b, a); }
         public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "RGBA({0:0.000}, {1:0.000}, {2:0.000}, {3:0.000})", r, g, b, a); }
     }
 
@@ -128,26 +116,23 @@ namespace UnityEngine
         public Vector3 GetPoint(float distance) { return origin + direction * distance; }
     }
 
+    /// <summary>
+    /// The plane through a point, square to a normal.
+    /// </summary>
     public struct Plane
     {
-        public Vector3 normal;
-        public float distance;
+        private readonly Vector3 _normal;
+        private readonly Vector3 _point;
 
-        public Plane(Vector3 inNormal, Vector3 inPoint)
-        {
-            normal = inNormal.normalized;
-            distance = -Vector3.Dot(normal, inPoint);
-        }
+        public Plane(Vector3 normal, Vector3 point) { _normal = normal; _point = point; }
 
+        /// <summary>
+        /// How far along the ray it meets the plane; false when the ray runs beside the plane or away from it.
+        /// </summary>
         public bool Raycast(Ray ray, out float enter)
         {
-            float along = Vector3.Dot(ray.direction, normal);
-            if (Mathf.Approximately(along, 0f))
-            {
-                enter = 0f;
-                return false;
-            }
-            enter = (-Vector3.Dot(ray.origin, normal) - distance) / along;
+            float closing = Vector3.Dot(ray.direction, _normal);
+            enter = closing == 0f ? 0f : Vector3.Dot(_point - ray.origin, _normal) / closing;
             return enter > 0f;
         }
     }
@@ -167,10 +152,8 @@ namespace UnityEngine
         public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
         public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
 
-        public static bool Approximately(float a, float b)
-        {
-            return Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
-        }
+        /// <summary>Within a hundred-thousandth of each other.</summary>
+        public static bool Approximately(float a, float b) { return Math.Abs(a - b) < 1e-5f; }
     }
 
     public static class Random

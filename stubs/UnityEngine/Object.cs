@@ -8,14 +8,11 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
-
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0;
-        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+        public Type RequiredType;
+        public RequireComponent(Type requiredComponent) { RequiredType = requiredComponent; }
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -163,9 +160,9 @@ namespace UnityEngine
         {
             foreach (RequireComponent required in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                if (GetComponent(required.m_Type0) == null)
+                if (GetComponent(required.RequiredType) == null)
                 {
-                    AddComponent(required.m_Type0);
+                    AddComponent(required.RequiredType);
                 }
             }
             var component = (Component)Activator.CreateInstance(type);
@@ -321,7 +318,7 @@ namespace UnityEngine
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
 
-        public Transform parent { get { return parentTransform; } set { SetParent(value); } }
+        public Transform parent { get { return parentTransform; } }
 
         /// <summary>
         /// Keeps the world position.
@@ -379,7 +376,7 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Copies the serialized fields of a clone: public or [SerializeField] fields of the game's types,
+    /// Copies the serialized fields of a clone: public fields of the game's types,
     /// every field of the engine's own types but the hierarchy links.
     /// </summary>
     internal static class Cloner
@@ -416,7 +413,7 @@ namespace UnityEngine
                 bool engine = t.Assembly == typeof(Object).Assembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly || (!engine && !f.IsPublic && !f.IsDefined(typeof(SerializeField))))
+                    if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly || (!engine && !f.IsPublic))
                     {
                         continue;
                     }

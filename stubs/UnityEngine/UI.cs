@@ -28,7 +28,7 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left, Right, Middle }
+        public enum InputButton { Left, Right }
 
         public InputButton button;
     }
@@ -81,12 +81,10 @@ namespace UnityEngine.UI
     /// </summary>
     public class Slider : Behaviour
     {
-        public class SliderEvent : UnityEvent<float> { }
-
         private float _value;
         public float minValue;
         public float maxValue = 1f;
-        public SliderEvent onValueChanged = new SliderEvent();
+        public UnityEvent<float> onValueChanged = new UnityEvent<float>();
 
         public float value
         {
