@@ -48,11 +48,9 @@ public static class Program
             {
                 break;
             }
-            int frames = 1;
             try
             {
-                frames = Run(words);
-                Host.Frame(frames);
+                Host.Frame(Run(words));
             }
             catch (Exception e)
             {

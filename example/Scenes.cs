@@ -87,14 +87,6 @@ public static class Scenes
         return Add<T>(parent, name);
     }
 
-    private static Slider NewSlider(GameObject parent, string name)
-    {
-        Slider slider = Add<Slider>(parent, name);
-        slider.minValue = 0f;
-        slider.maxValue = 1f;
-        return slider;
-    }
-
     /// <summary>
     /// The managers kept across scene loads: GameplayManager keeps their root.
     /// </summary>
@@ -109,8 +101,6 @@ public static class Scenes
         gameplay.Parameters.Language = Language.en;
         gameplay.Parameters.MusicVolume = 0.8f;
         gameplay.Parameters.SoundVolume = 0.8f;
-        gameplay.Parameters.MusicState = true;
-        gameplay.Parameters.SoundState = true;
         gameplay.Parameters.IsFullScreen = true;
 
         Data data = root.AddComponent<Data>();
@@ -119,13 +109,11 @@ public static class Scenes
             new Achievement { Type = AchievementType.ScanAPlanet, GoogleID = "achievement_scan_a_planet" },
             new Achievement { Type = AchievementType.DismantleSpaceFolder, GoogleID = "achievement_dismantle_space_folder" }
         };
-        data.Words = new List<Word>();
         foreach (string word in new[] { "star", "planet", "ship", "water", "life", "friend", "danger", "omega" })
         {
             data.Words.Add(new Word { Human = word });
         }
         data.AlienRaces = new List<AlienRace> { new AlienRace(), new AlienRace(), new AlienRace() };
-        data.Resources = new List<Resource>();
         GameObject resources = Child(root, "Resources");
         foreach (ResourceType type in System.Enum.GetValues(typeof(ResourceType)))
         {
@@ -205,8 +193,8 @@ public static class Scenes
             LanguageText = Label(options.gameObject, "Language"),
             ButtonMusic = Add<Image>(options.gameObject, "Music"),
             ButtonSound = Add<Image>(options.gameObject, "Sound"),
-            MusicSlider = NewSlider(options.gameObject, "MusicSlider"),
-            SoundSlider = NewSlider(options.gameObject, "SoundSlider"),
+            MusicSlider = Add<Slider>(options.gameObject, "MusicSlider"),
+            SoundSlider = Add<Slider>(options.gameObject, "SoundSlider"),
             FullScreenChek = Add<Image>(options.gameObject, "FullScreen"),
             SkipTravelAnimationCheck = Add<Image>(options.gameObject, "SkipTravelAnimation")
         };
@@ -284,11 +272,6 @@ public static class Scenes
     {
         g.transform.position = new Vector3(x, y, 0f);
         return g;
-    }
-
-    private static Popup PlainPopup(GameObject parent, string name)
-    {
-        return Popup<Popup>(parent, name);
     }
 
     private static EmptySlot Slot<T>(GameObject parent, string name, int index, float x, float y) where T : EmptySlot
@@ -491,9 +474,9 @@ public static class Scenes
         view.PopupTechnologyOptions = Popup<PopupTechnologyOptions>(canvas, "PopupTechnologyOptions");
         view.PopupTechnology = Popup<PopupTechnology>(canvas, "PopupTechnology");
         view.PopupConfirm = Confirm(canvas);
-        shipView.ui.PopupRepairSlot = PlainPopup(canvas, "PopupRepairSlot");
-        shipView.ui.PopupDrop = PlainPopup(canvas, "PopupDrop");
-        shipView.ui.PopupSplitOrDrop = PlainPopup(canvas, "PopupSplitOrDrop");
+        shipView.ui.PopupRepairSlot = Popup<Popup>(canvas, "PopupRepairSlot");
+        shipView.ui.PopupDrop = Popup<Popup>(canvas, "PopupDrop");
+        shipView.ui.PopupSplitOrDrop = Popup<Popup>(canvas, "PopupSplitOrDrop");
 
         PopupGeoScan scan = Popup<PopupGeoScan>(canvas, "PopupGeoScan");
         scan.ui = new PopupGeoScan.UI { ResourceIcon = new List<Image>(), ResourceValue = new List<Text>(), PanelAnomaly = (RectTransform)Label(scan.gameObject, "Anomaly", "anomaly").transform };
@@ -505,7 +488,7 @@ public static class Scenes
         }
 
         PopupProbe probe = Popup<PopupProbe>(canvas, "PopupProbe");
-        probe.ui = new PopupProbe.UI { Slider = NewSlider(probe.gameObject, "Slider"), Description = Label(probe.gameObject, "Description"), FuelText = Label(probe.gameObject, "Fuel"), SlideBar = Add<Image>(probe.gameObject, "SlideBar") };
+        probe.ui = new PopupProbe.UI { Slider = Add<Slider>(probe.gameObject, "Slider"), Description = Label(probe.gameObject, "Description"), FuelText = Label(probe.gameObject, "Fuel"), SlideBar = Add<Image>(probe.gameObject, "SlideBar") };
         probe.ui.Slider.minValue = 1f;
         probe.ui.Slider.maxValue = 10f;
         probe.ui.Slider.value = 5f;

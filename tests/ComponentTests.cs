@@ -41,7 +41,7 @@ public class ComponentTests
     [Fact]
     public void EnableOnlyForWSAHidesItsObject()
     {
-        WorldJobsTests.InGame();
+        Game.InGame();
         Assert.False(Host.Objects().First(g => g.name == "StoreOnly").activeSelf);
     }
 
@@ -50,7 +50,7 @@ public class ComponentTests
     [InlineData(RuntimePlatform.Android, 32, 50)]
     public void FontAdapterSizesForMobileOrComputer(RuntimePlatform platform, int size, int specific)
     {
-        WorldJobsTests.InGame(platform);
+        Game.InGame(platform);
         Text text = new GameObject("Specific").AddComponent<Text>();
         FontAdapter adapter = text.gameObject.AddComponent<FontAdapter>();
         adapter.SpecificFontSizeComputer = 40;
@@ -63,14 +63,14 @@ public class ComponentTests
     [Fact]
     public void IgnoreRaycastLetsRaysThroughWhenNotBlocking()
     {
-        WorldJobsTests.InGame();
+        Game.InGame();
         Assert.False(Game.Find<IgnoreRaycast>("Overlay").IsRaycastLocationValid(Vector2.zero, null));
     }
 
     [Fact]
     public void LanguageDictionaryItemShowsItsKeyAndRereadsEveryFourSeconds()
     {
-        WorldJobsTests.InGame();
+        Game.InGame();
         Text title = Game.Find<Text>("Title");
         Assert.Equal("Geological scan", title.text);
         GameplayManager.Instance.Parameters.Language = Language.fr;
@@ -84,14 +84,14 @@ public class ComponentTests
     [Fact]
     public void LayerSelectionSetsTheSortingLayer()
     {
-        WorldJobsTests.InGame();
+        Game.InGame();
         Assert.Equal("Planets", Game.Find<Renderer>("Planet").sortingLayerName);
     }
 
     [Fact]
     public void ToggleGameObjectTogglesItsTarget()
     {
-        WorldJobsTests.InGame();
+        Game.InGame();
         ToggleGameObject toggle = Game.Find<ToggleGameObject>("HelpButton");
         toggle.toggleGameobject();
         Assert.False(toggle.target.activeSelf);
@@ -140,7 +140,7 @@ public class ComponentTests
     [Fact]
     public void SlotComparersOrderByRowThenColumnAndByPositionFirstTheLarger()
     {
-        WorldJobsTests.InGame();
+        Game.InGame();
         EmptySlot[] s = Enumerable.Range(1, 9).Select(n => Game.Find<EmptySlot>("Slot" + n)).ToArray();
         var row = new EmptySlotComparer();
         var x = new EmptySlotComparerX();

@@ -32,6 +32,15 @@ public static class Game
         return data;
     }
 
+    /// <summary>The game scene, loaded from the title menu, with the player's tutorial as asked.</summary>
+    public static void InGame(RuntimePlatform platform = RuntimePlatform.LinuxPlayer, bool tutorial = false)
+    {
+        Start(platform);
+        GameplayManager.Instance.Player.IsPlayingTutorial = tutorial;
+        Host.LoadScene("6_GameScene");
+        Host.Frame(2);
+    }
+
     /// <summary>The save file's name, as the title menu's code asks for it.</summary>
     static string SaveFileName([CallerFilePath] string here = null)
     {

@@ -7,14 +7,6 @@ public class ShipJobsTests
 {
     static readonly PointerEventData L = new PointerEventData(), R = new PointerEventData { button = PointerEventData.InputButton.Right };
 
-    static void Scene(bool tutorial = false, RuntimePlatform platform = RuntimePlatform.LinuxPlayer)
-    {
-        Game.Start(platform);
-        GameplayManager.Instance.Player.IsPlayingTutorial = tutorial;
-        Host.LoadScene("6_GameScene");
-        Host.Frame(2);
-    }
-
     static ResourceItem Stack(string name) => Game.Find<ResourceItem>(name);
     static EmptySlot Slot(string name) => Game.Find<EmptySlot>(name);
     static Player Player => GameplayManager.Instance.Player;
@@ -43,7 +35,7 @@ public class ShipJobsTests
     [Fact]
     public void SlotClickOpensWhatTheSlotHolds()
     {
-        Scene();
+        Game.InGame();
         View view = View.Instance;
         Assert.Equal("PopupTechnologyOptions", Click("Slot7"));
         Assert.Same(Game.Find<TechnologyItem>("SpaceFolder"), view.PopupTechnologyOptions.TechnologyItem);
@@ -69,7 +61,7 @@ public class ShipJobsTests
     [Fact]
     public void SlotClickOpensNothingOffTheShipAtGameOverOrWhileAStackMoves()
     {
-        Scene();
+        Game.InGame();
         Assert.Equal("", Click("CargoSlot"));
         EmptySlot slot = Slot("Slot10");
         slot.IsPrefab = true;
@@ -89,7 +81,7 @@ public class ShipJobsTests
     [Fact]
     public void StacksAreDraggedMovedSwappedMergedClickedDroppedAndShiftSentToCargo()
     {
-        Scene();
+        Game.InGame();
         ResourceItem h12 = Stack("Slot1Stack"), h15 = Stack("Slot2Stack"), iron = Stack("Slot3Stack");
         h12.PointerDown(L);
         Mouse(500f, 500f);
@@ -141,7 +133,7 @@ public class ShipJobsTests
     [InlineData(true)]
     public void MaintenanceRaisesTheGaugeUntilFullOrUsedUp(bool tutorial)
     {
-        Scene(tutorial);
+        Game.InGame(tutorial: tutorial);
         MaintenanceSlot fuel = (MaintenanceSlot)Slot("FuelSlot");
         AudioSource sound = SoundReference.Instance.AudioSource;
         Drag(Stack("Slot6Stack"), "FuelSlot");
@@ -176,7 +168,7 @@ public class ShipJobsTests
     [Fact]
     public void ResourceMenuShowsTheButtonsOfItsStackUsesSendsAndClosesOnAPressOutside()
     {
-        Scene();
+        Game.InGame();
         ContextualMenu menu = View.Instance.ContextuelResourceMenu;
         Mouse(400f, 100f);
         ResourceItem h12 = Stack("Slot1Stack");
@@ -213,7 +205,7 @@ public class ShipJobsTests
     [Fact]
     public void TechnologyMenuRepairsDismantlesAndInforms()
     {
-        Scene(platform: RuntimePlatform.Android);
+        Game.InGame(RuntimePlatform.Android);
         ContextualMenu menu = View.Instance.ContextuelTechnologyMenu;
         TechnologyItem folder = Game.Find<TechnologyItem>("SpaceFolder");
         Click("Slot8", R);

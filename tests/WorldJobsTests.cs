@@ -12,13 +12,6 @@ public class WorldJobsTests
         public List<ResourceQuantity> ListResourceQuantity { get; } = new List<ResourceQuantity>();
     }
 
-    internal static void InGame(RuntimePlatform platform = RuntimePlatform.LinuxPlayer)
-    {
-        Game.Start(platform);
-        Host.LoadScene("6_GameScene");
-        Host.Frame(2);
-    }
-
     [Fact]
     public void AlienSpellingsAtStartAndPhrasesTranslated()
     {
@@ -43,7 +36,7 @@ public class WorldJobsTests
     [Fact]
     public void StarMapQuadsTouchTheCircleAroundThePlayersStar()
     {
-        InGame();
+        Game.InGame();
         CameraStars stars = CameraStars.Instance;
         List<Vector2> little = stars.LittleTrapezium;
         float h = 1000f * Mathf.Tan(30f * Mathf.Deg2Rad), w = h * 1920f / 1080f;
@@ -72,7 +65,7 @@ public class WorldJobsTests
     [Fact]
     public void GeoScanShowsOneRowPerResourceTheAnomalyAndUnlocksScanAPlanet()
     {
-        InGame(RuntimePlatform.Android);
+        Game.InGame(RuntimePlatform.Android);
         Player player = GameplayManager.Instance.Player;
         player.SelectedSpatialObjectInfo.ListResourceQuantity[0].Tons = 11;
         PopupGeoScan scan = Game.Find<PopupGeoScan>();
@@ -102,7 +95,7 @@ public class WorldJobsTests
     [Fact]
     public void ProbeSliderMovesWithinItsRangeWithDescriptionAndBarColour()
     {
-        InGame();
+        Game.InGame();
         PopupProbe probe = Game.Find<PopupProbe>();
         probe.Show();
         var steps = new (Action, int, int, Color)[]
