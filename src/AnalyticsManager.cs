@@ -63,7 +63,8 @@ public class AnalyticsManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Runs whenever this component is disabled, as well as from the quit hook below.
+    /// Runs whenever this component is disabled; the quit hook below disables it, so quitting sends
+    /// the duration once.
     /// </summary>
     void OnDisable()
     {
@@ -72,7 +73,7 @@ public class AnalyticsManager : MonoBehaviour {
 
     void OnApplicationQuit()
     {
-        EndGame();
+        enabled = false;
     }
 
     private Dictionary<string, object> ComputeValues(string key, object value)

@@ -39,10 +39,11 @@ public class ContextualMenu : MonoBehaviour
     }
     #endregion
 
-    private void FixedUpdate()
+    private void Update()
     {
         // Any click or touch outside the menu's rectangle closes it and re-enables dragging.
-        // Touches are tested with Input.mousePosition.
+        // Touches are tested with Input.mousePosition. Click flags last one frame, so they are
+        // read here and not in the physics step.
         if (Input.GetMouseButtonDown(0) || Input.GetMouseButtonDown(1) || Input.touchCount > 0)
         {
             RectTransform uiRect = this.GetComponent<RectTransform>();

@@ -124,7 +124,7 @@ public class MenuJobsTests
         Assert.True(GameplayManager.Instance.Parameters.IsQuitting);
         Assert.Equal("FadeToBlack", MainMenu.Instance.ui.FadeToBlack.ui.Animator.LastTrigger);
         Assert.True(Host.QuitRequested);
-        Assert.StartsWith("Analytics event: GameDuration", Host.Output.Last());
+        Assert.Single(Host.Output, line => line.StartsWith("Analytics event: GameDuration"));
     }
 
     [Fact]

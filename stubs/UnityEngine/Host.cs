@@ -274,6 +274,10 @@ namespace UnityEngine
             {
                 Call(b, "OnApplicationQuit");
             }
+            foreach (GameObject root in roots.ToArray())
+            {
+                DestroyNow(root);
+            }
         }
 
         private static void DestroyNow(Object o)
