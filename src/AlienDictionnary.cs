@@ -37,7 +37,7 @@ public class AlienDictionnary : MonoBehaviour {
 
     private string GenerateAlienWord(int countSyllable)
     {
-        string alien_string = string.Empty;
+        string alienWord = string.Empty;
 
         bool withHyphen = (Dice.Range(0, 7) == 0);
 
@@ -48,12 +48,12 @@ public class AlienDictionnary : MonoBehaviour {
             // The hyphen goes before the second-to-last syllable. For example, 2 syllables gives
             // "ab-cdef".
             if (count  == countSyllable - 1 && withHyphen) {
-                alien_string += "-";
+                alienWord += "-";
             }
-            int channel = Dice.Range(0, 100) * 3;
-            alien_string += _syl.Substring(channel, 2);
+            int syllableStart = Dice.Range(0, 100) * 3;
+            alienWord += _syl.Substring(syllableStart, 2);
         }
-        return alien_string;
+        return alienWord;
     }
 
     public string TranslateGamePhrase(string gamePhrase)

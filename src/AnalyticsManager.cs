@@ -53,13 +53,13 @@ public class AnalyticsManager : MonoBehaviour {
         // Seconds are truncated. For example, 5400 s gives Hours 1, Minutes 30 and TotalHours 1.5.
         TimeSpan duration = new TimeSpan(0, 0, (int)(Time.time - _startGameTime));
 
-        Dictionary<string, object> startParameters = new Dictionary<string, object>();
-        startParameters.Add("Days", duration.Days);
-        startParameters.Add("Hours", duration.Hours);
-        startParameters.Add("Minutes", duration.Minutes);
-        startParameters.Add("TotalHours", duration.TotalHours);
+        Dictionary<string, object> durationParameters = new Dictionary<string, object>();
+        durationParameters.Add("Days", duration.Days);
+        durationParameters.Add("Hours", duration.Hours);
+        durationParameters.Add("Minutes", duration.Minutes);
+        durationParameters.Add("TotalHours", duration.TotalHours);
 
-        Analytics("GameDuration", startParameters);
+        Analytics("GameDuration", durationParameters);
     }
 
     /// <summary>

@@ -29,7 +29,7 @@ public class MainMenu : MonoBehaviour
 	/// <summary>
 	/// Scene index that LoadLevel opens once the fade to black ends.
 	/// </summary>
-	private int _levelToLad;
+	private int _levelToLoad;
     private string _currentLanguage;
 
     public void OnEnable()
@@ -153,7 +153,7 @@ public class MainMenu : MonoBehaviour
 	public void ContinueGame()
     {
         GameplayManager.Instance.Player.IsLoadingGame = true;
-        _levelToLad = Constant.LOADING_ID_SCENE;
+        _levelToLoad = Constant.LOADING_ID_SCENE;
         ui.FadeToBlack.StartFadeToBlack(LoadLevel);
     }
     
@@ -179,13 +179,13 @@ public class MainMenu : MonoBehaviour
 
 
 	/// <summary>
-	/// Order matters: _levelToLad must be set before the fade starts, because LoadLevel reads it
+	/// Order matters: _levelToLoad must be set before the fade starts, because LoadLevel reads it
 	/// when the fade ends. Popups, the save and embryo state are cleared first.
 	/// </summary>
 	public void StartNewGame(int scene_id)
     {
         GameplayManager.Instance.Player.IsLoadingGame = false;
-        _levelToLad = scene_id;
+        _levelToLoad = scene_id;
         PopupManager.Instance.Popups.Clear();
         SaveManager.Instance.DeleteSavedGame("outthereomega.sav");
         EmbryoManager.ResetAll();
@@ -221,7 +221,7 @@ public class MainMenu : MonoBehaviour
 
     private void LoadLevel()
     {
-        Application.LoadLevel(_levelToLad);
+        Application.LoadLevel(_levelToLoad);
     }
 
     public void QuitGame()

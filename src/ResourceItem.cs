@@ -33,9 +33,9 @@ public class ResourceItem : SlotItem
     private float _maintenanceDuration;
     private MaintenanceSlot _maintenanceSlot;
     private bool _isPrefab = true;
-    private bool _isDroping;
+    private bool _isDropping;
     private float _clickTime;
-    private bool _maintenanceIntutorial;
+    private bool _maintenanceInTutorial;
 
     private void Update()
     {
@@ -68,7 +68,7 @@ public class ResourceItem : SlotItem
             // The clamp guarantees progress reaches exactly 1 on arrival.
             if (updatedTime == 1)
             {
-                _isDroping = false;
+                _isDropping = false;
                 HideDropIcon();
                 // float.MinValue ends the animation branch (tested as > 0) and lets ShowDropIcon
                 // and HideDropIcon act (tested as < 0).
@@ -118,7 +118,7 @@ public class ResourceItem : SlotItem
                 this.transform.localScale = Vector3.one;
 	            this.transform.localPosition = Vector3.zero;
                 // After a maintenance stopped on a full gauge, the tutorial moves to step 10.
-                if (_nextMaintenance == float.MaxValue && _maintenanceIntutorial && TutorialView.Instance != null)
+                if (_nextMaintenance == float.MaxValue && _maintenanceInTutorial && TutorialView.Instance != null)
                 {
                     TutorialView.Instance.NextStep(10);
                 }
@@ -154,7 +154,7 @@ public class ResourceItem : SlotItem
         // returns to the slot it came from.
         if (spaceShipResource == 100)
         {
-            _maintenanceIntutorial = true;
+            _maintenanceInTutorial = true;
             _nextMaintenance = float.MaxValue;
             _maintenanceSlot.ShowFull();
             ChangeParent(_previousParentSlot);
@@ -373,7 +373,7 @@ public class ResourceItem : SlotItem
         {
             // While the drop icon shows, release asks for drop confirmation and leaves the item
             // where it is.
-            if (_isDroping)
+            if (_isDropping)
             {
                 View.Instance.SpaceShipView.ShowPopupDrop();
                 return;
@@ -533,7 +533,7 @@ public class ResourceItem : SlotItem
         // never during one; HideDropIcon follows the same rule.
         if(_startTimeMoving < 0)
         {
-            _isDroping = true;
+            _isDropping = true;
             ui.DropIcon.gameObject.SetActive(true);
         }
         
@@ -543,7 +543,7 @@ public class ResourceItem : SlotItem
     {
         if (_startTimeMoving < 0)
         {
-            _isDroping = false;
+            _isDropping = false;
             ui.DropIcon.gameObject.SetActive(false);
         }
     }
