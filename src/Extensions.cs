@@ -7,8 +7,7 @@ public static class Extensions
     /// </summary>
     public static Vector2 ToVector2(this Vector3 v)
     {
-        var r = new Vector2(v.x, v.y);
-        return r;
+        return new Vector2(v.x, v.y);
 
     }
 

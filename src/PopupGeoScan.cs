@@ -28,7 +28,7 @@ public class PopupGeoScan : Popup
         base.Show();
 
         // Get the player's currently selected spatio object so that we can display information about the resources it contains
-        IHasResources selectedSpatialObjectInfo = (IHasResources)GameplayManager.Instance.Player.SelectedSpatialObjectInfo;
+        IHasResources selectedSpatialObjectInfo = GameplayManager.Instance.Player.SelectedSpatialObjectInfo;
 
         // Display the resources in the planet
         int counter = 0;

@@ -75,10 +75,10 @@ public class ResourceItem : SlotItem
                 _startTimeMoving = float.MinValue;
                 // Landing where an item already sat merges into it, capped at 20; e.g. 15 onto 12
                 // leaves the resident at 20 and this item at 7.
-                if (this.ParentSlot.PreviousItem != null && this.ParentSlot.PreviousItem.Tons + Tons > 20)
+                if (this.ParentSlot.PreviousItem != null && this.ParentSlot.PreviousItem.Tons + Tons > SpaceShip.MAX_TONS_BY_SLOT)
                 {
-                    NewQuantity(Tons - 20 + this.ParentSlot.PreviousItem.Tons);
-                    this.ParentSlot.PreviousItem.NewQuantity(20);
+                    NewQuantity(Tons - SpaceShip.MAX_TONS_BY_SLOT + this.ParentSlot.PreviousItem.Tons);
+                    this.ParentSlot.PreviousItem.NewQuantity(SpaceShip.MAX_TONS_BY_SLOT);
                     // The resident keeps the slot; the remainder leaves for a slot the ship picks
                     // for this type, else EmptySlotTool, which is used once.
                     this.ParentSlot.Item = this.ParentSlot.PreviousItem;
@@ -448,10 +448,10 @@ public class ResourceItem : SlotItem
                         // Overflow, e.g. 15 onto 12: the target becomes 20, this item keeps 7 and
                         // moves to a free slot of the target's ship, or back to its origin if none
                         // is found.
-                        if (resourceItemToSwap.Tons + Tons > 20)
+                        if (resourceItemToSwap.Tons + Tons > SpaceShip.MAX_TONS_BY_SLOT)
                         {
-                            NewQuantity(Tons-20 + resourceItemToSwap.Tons);
-                            resourceItemToSwap.NewQuantity(20);
+                            NewQuantity(Tons-SpaceShip.MAX_TONS_BY_SLOT + resourceItemToSwap.Tons);
+                            resourceItemToSwap.NewQuantity(SpaceShip.MAX_TONS_BY_SLOT);
                             if (resourceItemToSwap.ParentSlot.SpaceShip != null)
                             {
                                 EmptySlot emptySlot = resourceItemToSwap.ParentSlot.SpaceShip.GetEmptySlot();

@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public class SpaceShip : MonoBehaviour
 {
-    private const int MAX_TONS_BY_SLOT = 20;
+    public const int MAX_TONS_BY_SLOT = 20;
 
     [Serializable]
     public class UI
