@@ -259,13 +259,13 @@ public class ContextualMenu : MonoBehaviour
         View.Instance.SpaceShipView.CanMoveResourceItem = true;
         if (GameplayManager.Instance.SelectedResourceItem == null)
             return;
-        EmptySlot ES = GameplayManager.Instance.Player.SpaceShip.GetResourceItemForNewResource(GameplayManager.Instance.SelectedResourceItem.Resource.Type);
-        if (ES != null)
+        EmptySlot emptySlot = GameplayManager.Instance.Player.SpaceShip.GetResourceItemForNewResource(GameplayManager.Instance.SelectedResourceItem.Resource.Type);
+        if (emptySlot != null)
         {
             // The old slot is stored in EmptySlotTool before ChangeParent replaces ParentSlot.
             GameplayManager.Instance.SelectedResourceItem.EmptySlotTool = GameplayManager.Instance.SelectedResourceItem.ParentSlot;
             GameplayManager.Instance.SelectedResourceItem.transform.SetParent(View.Instance.SpaceShipMovingResourceItemView);
-            GameplayManager.Instance.SelectedResourceItem.ChangeParent(ES, true);
+            GameplayManager.Instance.SelectedResourceItem.ChangeParent(emptySlot, true);
             GameplayManager.Instance.SelectedResourceItem.MoveToParent();
         }
         GameplayManager.Instance.SelectedResourceItem = null;
