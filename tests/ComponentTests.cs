@@ -11,10 +11,7 @@ public class ComponentTests
     {
         foreach (bool easy in new[] { false, true })
         {
-            Game.Start();
-            GameplayManager.Instance.Parameters.EasyGame = easy;
-            Host.LoadScene("6_GameScene");
-            Host.Frame(2);
+            Game.InGame(easy: easy);
             Assert.Equal(easy, Game.Find<Image>("EasyHint").enabled);
         }
         Host.Reset(Game.NewDataFolder());

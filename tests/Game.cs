@@ -32,11 +32,12 @@ public static class Game
         return data;
     }
 
-    /// <summary>The game scene, loaded from the title menu, with the player's tutorial as asked.</summary>
-    public static void InGame(RuntimePlatform platform = RuntimePlatform.LinuxPlayer, bool tutorial = false)
+    /// <summary>The game scene, loaded from the title menu, with the player's tutorial and an easy game as asked.</summary>
+    public static void InGame(RuntimePlatform platform = RuntimePlatform.LinuxPlayer, bool tutorial = false, bool easy = false)
     {
         Start(platform);
         GameplayManager.Instance.Player.IsPlayingTutorial = tutorial;
+        GameplayManager.Instance.Parameters.EasyGame = easy;
         Host.LoadScene("6_GameScene");
         Host.Frame(2);
     }

@@ -15,10 +15,8 @@ public class WorldJobsTests
     [Fact]
     public void AlienSpellingsAtStartAndPhrasesTranslated()
     {
-        Game.Start();
         UnityEngine.Random.InitState(1);
-        Host.LoadScene("6_GameScene");
-        Host.Frame(2);
+        Game.InGame();
 
         Assert.All(Data.Instance.Words, w => Assert.Matches("^[A-Z]{2}-?[A-Z]{4}$", w.Alien));
         Assert.All(Data.Instance.AlienRaces, r => Assert.Matches("^[A-Z]{4}-?[A-Z]{4}$", r.RaceName));
