@@ -82,11 +82,6 @@ public static class Scenes
         return child;
     }
 
-    private static T Popup<T>(GameObject parent, string name) where T : Popup
-    {
-        return Add<T>(parent, name);
-    }
-
     /// <summary>
     /// The managers kept across scene loads: GameplayManager keeps their root.
     /// </summary>
@@ -183,9 +178,9 @@ public static class Scenes
         OnPlatform(canvas, "GameService", EnableOnPlatform.Platform.GooglePlayGameService);
         menu.ui.BuildNumber = Label(canvas, "BuildNumber");
 
-        menu.ui.OptionsPanel = Popup<Popup>(mobile, "OptionsPanel");
+        menu.ui.OptionsPanel = Add<Popup>(mobile, "OptionsPanel");
 
-        PopupOptions options = Popup<PopupOptions>(canvas, "PopupOptions");
+        PopupOptions options = Add<PopupOptions>(canvas, "PopupOptions");
         options.ui = new PopupOptions.UI
         {
             ResolutionText = Label(options.gameObject, "Resolution"),
@@ -210,7 +205,7 @@ public static class Scenes
         options.screenCleaner.SetActive(false);
         menu.ui.PopupOptions = options;
 
-        PopupNewGame newGame = Popup<PopupNewGame>(canvas, "PopupNewGame");
+        PopupNewGame newGame = Add<PopupNewGame>(canvas, "PopupNewGame");
         newGame.ui = new PopupNewGame.UI
         {
             DifficultyText = Label(newGame.gameObject, "Difficulty"),
@@ -223,7 +218,7 @@ public static class Scenes
         menu.ui.PopupNewGame = newGame;
 
         menu.ui.PopupConfirmAction = Confirm(canvas);
-        menu.ui.PopupCredits = Popup<Popup>(canvas, "PopupCredits");
+        menu.ui.PopupCredits = Add<Popup>(canvas, "PopupCredits");
         menu.ui.FadeToBlack = Fade(canvas);
         canvas.SetActive(true);
         menuRoot.SetActive(true);
@@ -274,7 +269,7 @@ public static class Scenes
         return g;
     }
 
-    private static EmptySlot Slot<T>(GameObject parent, string name, int index, float x, float y) where T : EmptySlot
+    private static T Slot<T>(GameObject parent, string name, int index, float x, float y) where T : EmptySlot
     {
         T slot = At(Child(parent, name, 0f, 0f, 80f, 80f), x, y).AddComponent<T>();
         slot.Index = index;
@@ -375,7 +370,7 @@ public static class Scenes
         view.CurrentView = shipView.transform;
         foreach (SpaceShipResourceType gauge in new[] { SpaceShipResourceType.Fuel, SpaceShipResourceType.Oxygen, SpaceShipResourceType.Hull })
         {
-            var slot = (MaintenanceSlot)Slot<MaintenanceSlot>(shipView.gameObject, gauge + "Slot", 0, 1000f, 700f - 100f * (int)gauge);
+            MaintenanceSlot slot = Slot<MaintenanceSlot>(shipView.gameObject, gauge + "Slot", 0, 1000f, 700f - 100f * (int)gauge);
             slot.SpaceShipResource = gauge;
             slot.ui = new MaintenanceSlot.UI
             {
@@ -471,14 +466,14 @@ public static class Scenes
         };
         view.ContextuelTechnologyMenu = technologyMenu;
 
-        view.PopupTechnologyOptions = Popup<PopupTechnologyOptions>(canvas, "PopupTechnologyOptions");
-        view.PopupTechnology = Popup<PopupTechnology>(canvas, "PopupTechnology");
+        view.PopupTechnologyOptions = Add<PopupTechnologyOptions>(canvas, "PopupTechnologyOptions");
+        view.PopupTechnology = Add<PopupTechnology>(canvas, "PopupTechnology");
         view.PopupConfirm = Confirm(canvas);
-        shipView.ui.PopupRepairSlot = Popup<Popup>(canvas, "PopupRepairSlot");
-        shipView.ui.PopupDrop = Popup<Popup>(canvas, "PopupDrop");
-        shipView.ui.PopupSplitOrDrop = Popup<Popup>(canvas, "PopupSplitOrDrop");
+        shipView.ui.PopupRepairSlot = Add<Popup>(canvas, "PopupRepairSlot");
+        shipView.ui.PopupDrop = Add<Popup>(canvas, "PopupDrop");
+        shipView.ui.PopupSplitOrDrop = Add<Popup>(canvas, "PopupSplitOrDrop");
 
-        PopupGeoScan scan = Popup<PopupGeoScan>(canvas, "PopupGeoScan");
+        PopupGeoScan scan = Add<PopupGeoScan>(canvas, "PopupGeoScan");
         scan.ui = new PopupGeoScan.UI { ResourceIcon = new List<Image>(), ResourceValue = new List<Text>(), PanelAnomaly = (RectTransform)Label(scan.gameObject, "Anomaly", "anomaly").transform };
         for (int i = 0; i < 4; i++)
         {
@@ -487,7 +482,7 @@ public static class Scenes
             scan.ui.ResourceValue.Add(Label(icon.gameObject, "Value"));
         }
 
-        PopupProbe probe = Popup<PopupProbe>(canvas, "PopupProbe");
+        PopupProbe probe = Add<PopupProbe>(canvas, "PopupProbe");
         probe.ui = new PopupProbe.UI { Slider = Add<Slider>(probe.gameObject, "Slider"), Description = Label(probe.gameObject, "Description"), FuelText = Label(probe.gameObject, "Fuel"), SlideBar = Add<Image>(probe.gameObject, "SlideBar") };
         probe.ui.Slider.minValue = 1f;
         probe.ui.Slider.maxValue = 10f;
